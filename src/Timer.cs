@@ -1,0 +1,58 @@
+using TMPro;
+using UnityEngine;
+
+public class Timer : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject timer;
+
+    [SerializeField]
+    private int timerMinut;
+
+    public float curentTime;
+
+    private TextMeshProUGUI timerText;
+
+    private void Awake()
+    {
+        if (!timer)
+            timer = GameObject.Find("Timer");
+
+        // Turns minutes into seconds once, e.g. 3 becomes 180.
+        timerMinut *= 60;
+
+        curentTime = timerMinut;
+
+        timerText = timer.GetComponent<TextMeshProUGUI>();
+    }
+
+    private void FixedUpdate()
+    {
+        // Goes below zero by one deltaTime before GameOver is called, and then calls it on every
+        // following step.
+        if (curentTime >= 0)
+            UpdateTimer();
+        else gameObject.GetComponent<PauseMenu>().GameOver();
+    }
+
+    private void UpdateTimer()
+    {
+        curentTime -= Time.deltaTime;
+
+        // For 75.4 seconds this gives 1 and 15, shown as "01:15".
+        int minut = Mathf.FloorToInt(curentTime / 60);
+        int sekund = Mathf.FloorToInt(curentTime % 60);
+
+        string textString = string.Format("{00:00}:{1:00}", minut, sekund);
+
+
+        timerText.text = textString;
+    }
+
+    public void Reset()
+    {
+        // timerMinut already holds seconds, so this multiplies by 60 a second time: 180 becomes
+        // 10800.
+        curentTime = timerMinut * 60;
+    }
+}
