@@ -17,9 +17,7 @@ public class InputActionAsset
 
     public InputAction this[string actionName] => actions[actionName];
 
-    /// <summary>
-    /// Reads the names of the actions of every map.
-    /// </summary>
+    // Reads the names of the actions of every map.
     public static InputActionAsset FromJson(string json)
     {
         var asset = new InputActionAsset();
@@ -36,18 +34,14 @@ public class InputAction
 {
     public event Action<CallbackContext> started, performed, canceled;
 
-    /// <summary>
-    /// Host only: the key goes down with the value it reads (a Vector2 for a stick, 1f for a button).
-    /// </summary>
+    // Host only: the key goes down with the value it reads (a Vector2 for a stick, 1f for a button).
     public void Press(object value)
     {
         started?.Invoke(new CallbackContext { value = value });
         performed?.Invoke(new CallbackContext { value = value, performed = true });
     }
 
-    /// <summary>
-    /// Host only: the key goes up, reading zero.
-    /// </summary>
+    // Host only: the key goes up, reading zero.
     public void Release() => canceled?.Invoke(new CallbackContext { canceled = true });
 
     public struct CallbackContext

@@ -12,9 +12,7 @@ namespace Unity.VisualScripting
 {
     public static class UnityObjectExtensions
     {
-        /// <summary>
-        /// The component's GameObject; null for null.
-        /// </summary>
+        // The component's GameObject; null for null.
         public static UnityEngine.GameObject GameObject(this UnityEngine.Object obj) => (obj as UnityEngine.Component)?.gameObject;
     }
 }

@@ -6,18 +6,23 @@ using System.Linq;
 
 namespace UnityEngine;
 
+internal readonly record struct Box(float xMin, float yMin, float xMax, float yMax)
+{
+    public bool Overlaps(Box other) => xMin < other.xMax && other.xMin < xMax && yMin < other.yMax && other.yMin < yMax;
+}
+
 public class Collider2D : Behaviour
 {
     public bool isTrigger;
     public Vector2 offset;
     public Vector2 size = new Vector2(1, 1);
 
-    internal (float xMin, float yMin, float xMax, float yMax) Box()
+    internal Box Bounds()
     {
         Vector3 p = transform.position, s = transform.localScale;
         float x = p.x + offset.x * s.x, y = p.y + offset.y * s.y;
         float halfWidth = Math.Abs(size.x * s.x) / 2, halfHeight = Math.Abs(size.y * s.y) / 2;
-        return (x - halfWidth, y - halfHeight, x + halfWidth, y + halfHeight);
+        return new Box(x - halfWidth, y - halfHeight, x + halfWidth, y + halfHeight);
     }
 }
 
@@ -45,29 +50,22 @@ public static class Physics2D
     private const float Gravity = -9.81f;
     private static HashSet<(Collider2D, Collider2D)> overlapping = new HashSet<(Collider2D, Collider2D)>();
 
-    /// <summary>
-    /// The enabled colliders of active objects on the mask's layers; triggers count too.
-    /// </summary>
+    // The enabled colliders of active objects on the mask's layers, triggers too.
     private static List<Collider2D> Colliders(int layerMask = ~0) =>
         Engine.Components<Collider2D>(Engine.objects.Where(o => o.activeSelf && (layerMask >> o.layer & 1) == 1)).Where(c => c.enabled).ToList();
 
-    /// <summary>
-    /// The nearest box that the segment from origin along direction for distance crosses or touches.
-    /// </summary>
+    // The nearest box that the segment from origin along direction for distance crosses or touches.
     public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
     {
         var hit = new RaycastHit2D();
         float length = (float)Math.Sqrt(direction.x * direction.x + direction.y * direction.y), nearest = float.MaxValue;
         foreach (Collider2D collider in Colliders(layerMask))
         {
-            var box = collider.Box();
+            Box box = collider.Bounds();
             float enter = 0, exit = distance;
             if (Slab(origin.x, direction.x / length, box.xMin, box.xMax, ref enter, ref exit)
                 && Slab(origin.y, direction.y / length, box.yMin, box.yMax, ref enter, ref exit) && enter < nearest)
-            {
-                nearest = enter;
-                hit.collider = collider;
-            }
+                (nearest, hit.collider) = (enter, collider);
         }
         return hit;
     }
@@ -83,22 +81,17 @@ public static class Physics2D
         return enter <= exit;
     }
 
-    /// <summary>
-    /// The first box within radius of point; a box the circle only touches counts.
-    /// </summary>
+    // The first box within radius of point; a box the circle only touches counts.
     public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) =>
         Colliders(layerMask).FirstOrDefault(c =>
         {
-            var box = c.Box();
+            Box box = c.Bounds();
             float dx = point.x - Math.Clamp(point.x, box.xMin, box.xMax), dy = point.y - Math.Clamp(point.y, box.yMin, box.yMax);
             return dx * dx + dy * dy <= radius * radius;
         });
 
-    /// <summary>
-    /// One step: each body falls and moves by its velocity, landing on top of boxes that are not triggers;
-    /// then OnTriggerEnter2D goes to both objects of each pair that starts to overlap a trigger, where one
-    /// of them has a Rigidbody2D.
-    /// </summary>
+    // Each body falls and moves by its velocity, landing on top of boxes that are not triggers; then
+    // OnTriggerEnter2D goes to both objects of each pair, one with a Rigidbody2D, that starts to overlap a trigger.
     internal static void Simulate()
     {
         float dt = Time.deltaTime;
@@ -106,18 +99,14 @@ public static class Physics2D
         foreach (Rigidbody2D body in Engine.Components<Rigidbody2D>(Engine.objects.Where(o => o.activeSelf)))
         {
             Collider2D own = colliders.FirstOrDefault(c => c.gameObject == body.gameObject && !c.isTrigger);
-            float bottomBefore = own ? own.Box().yMin : 0;
+            float bottomBefore = own ? own.Bounds().yMin : 0;
             body.velocity.y += Gravity * dt;
             body.transform.position.x += body.velocity.x * dt;
             body.transform.position.y += body.velocity.y * dt;
-            if (!own)
-                continue;
-
-            foreach (Collider2D ground in colliders.Where(c => !c.isTrigger && c.gameObject != body.gameObject))
+            foreach (Collider2D ground in colliders.Where(c => own && !c.isTrigger && c.gameObject != body.gameObject))
             {
-                var box = own.Box();
-                var top = ground.Box();
-                if (Overlap(box, top) && bottomBefore >= top.yMax - 0.001f)
+                Box box = own.Bounds(), top = ground.Bounds();
+                if (box.Overlaps(top) && bottomBefore >= top.yMax - 0.001f)
                 {
                     body.transform.position.y += top.yMax - box.yMin;
                     body.velocity.y = 0;
@@ -126,15 +115,13 @@ public static class Physics2D
         }
 
         var now = new HashSet<(Collider2D, Collider2D)>();
-        foreach (Collider2D a in colliders)
+        for (int i = 0; i < colliders.Count; i++)
         {
-            foreach (Collider2D b in colliders.Where(b => b.gameObject != a.gameObject && (a.isTrigger || b.isTrigger)))
+            foreach (Collider2D b in colliders.Skip(i + 1))
             {
-                if (now.Contains((b, a)) || (!a.GetComponent<Rigidbody2D>() && !b.GetComponent<Rigidbody2D>()) || !Overlap(a.Box(), b.Box()))
-                    continue;
-
-                now.Add((a, b));
-                if (!overlapping.Contains((a, b)) && !overlapping.Contains((b, a)))
+                Collider2D a = colliders[i];
+                if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && (a.GetComponent<Rigidbody2D>() || b.GetComponent<Rigidbody2D>())
+                    && a.Bounds().Overlaps(b.Bounds()) && now.Add((a, b)) && !overlapping.Contains((a, b)))
                 {
                     Enter(a, b);
                     Enter(b, a);
@@ -143,9 +130,6 @@ public static class Physics2D
         }
         overlapping = now;
     }
-
-    private static bool Overlap((float xMin, float yMin, float xMax, float yMax) a, (float xMin, float yMin, float xMax, float yMax) b) =>
-        a.xMin < b.xMax && b.xMin < a.xMax && a.yMin < b.yMax && b.yMin < a.yMax;
 
     private static void Enter(Collider2D receiver, Collider2D other)
     {

@@ -9,9 +9,7 @@ public struct Scene
     public string name;
 }
 
-/// <summary>
-/// A load takes effect at the end of the frame; a scene not in the build is logged and not loaded.
-/// </summary>
+// A load takes effect at the end of the frame; a scene not in the build is logged and not loaded.
 public static class SceneManager
 {
     public static Scene GetActiveScene() => new Scene { buildIndex = Engine.activeScene, name = Engine.scenes[Engine.activeScene] };

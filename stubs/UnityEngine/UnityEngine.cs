@@ -44,6 +44,7 @@ public sealed class GameObject : Object
         }
     }
 
+    // What RequireComponent names comes first.
     public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
     private Component AddComponent(Type type)
@@ -72,9 +73,7 @@ public sealed class GameObject : Object
 public class Component : Object
 {
     public GameObject gameObject { get; internal set; }
-
     public Transform transform => gameObject.transform;
-
     public string tag => gameObject.tag;
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
@@ -84,7 +83,6 @@ public class Behaviour : Component
 {
     public bool enabled = true;
     internal bool awoken, started;
-
     public bool isActiveAndEnabled => enabled && gameObject.activeSelf;
 }
 
@@ -100,39 +98,24 @@ public struct Vector3
 {
     public float x, y, z;
 
-    public Vector3(float x, float y, float z)
-    {
-        this.x = x;
-        this.y = y;
-        this.z = z;
-    }
+    public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 }
 
 public struct Vector2
 {
     public float x, y;
 
-    public Vector2(float x, float y)
-    {
-        this.x = x;
-        this.y = y;
-    }
+    public Vector2(float x, float y) => (this.x, this.y) = (x, y);
 
     public static Vector2 zero => new Vector2(0, 0);
-
     public static Vector2 down => new Vector2(0, -1);
 
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
-    /// <summary>
-    /// A critically damped spring towards target, solved exactly over one Time.deltaTime step;
-    /// currentVelocity carries the spring's speed between calls.
-    /// </summary>
-    public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime)
-    {
-        float omega = 2f / smoothTime;
-        return new Vector2(Damp(current.x, target.x, ref currentVelocity.x, omega), Damp(current.y, target.y, ref currentVelocity.y, omega));
-    }
+    // A critically damped spring towards target, solved exactly over one Time.deltaTime; currentVelocity carries
+    // its speed from call to call.
+    public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime) =>
+        new Vector2(Damp(current.x, target.x, ref currentVelocity.x, 2f / smoothTime), Damp(current.y, target.y, ref currentVelocity.y, 2f / smoothTime));
 
     private static float Damp(float current, float target, ref float velocity, float omega)
     {
@@ -152,9 +135,7 @@ public static class Time
 {
     public static float timeScale = 1f;
 
-    /// <summary>
-    /// One fixed step of 0.02 s, scaled.
-    /// </summary>
+    // One fixed step of 0.02 s, scaled.
     public static float deltaTime => 0.02f * timeScale;
 }
 
@@ -172,9 +153,7 @@ public static class Application
 
 public struct LayerMask
 {
-    /// <summary>
-    /// Stands for the project's layer settings: a name not yet known takes the next layer.
-    /// </summary>
+    // Stands for the project's layer settings: a name not yet known takes the next layer.
     private static readonly List<string> layerNames = new List<string> { "Default" };
 
     public int value;
@@ -202,9 +181,7 @@ public class SpriteRenderer : Component
 
 public class RuntimeAnimatorController : Object { }
 
-/// <summary>
-/// No animation is drawn: Play only names a state.
-/// </summary>
+// No animation is drawn: Play has nothing to show.
 public class Animator : Behaviour
 {
     public RuntimeAnimatorController runtimeAnimatorController;
@@ -212,36 +189,21 @@ public class Animator : Behaviour
     public void Play(string stateName) { }
 }
 
-[AttributeUsage(AttributeTargets.Field)]
 public class SerializeField : Attribute { }
 
-public class SpaceAttribute : Attribute
-{
-    public SpaceAttribute(float height) { }
-}
+public class SpaceAttribute(float height) : Attribute { }
 
-public class TooltipAttribute : Attribute
-{
-    public TooltipAttribute(string tooltip) { }
-}
+public class TooltipAttribute(string tooltip) : Attribute { }
 
-public class RangeAttribute : Attribute
-{
-    public RangeAttribute(float min, float max) { }
-}
+public class RangeAttribute(float min, float max) : Attribute { }
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-public class RequireComponent : Attribute
+public class RequireComponent(Type requiredComponent) : Attribute
 {
-    internal readonly Type type;
-
-    public RequireComponent(Type requiredComponent) => type = requiredComponent;
+    internal readonly Type type = requiredComponent;
 }
 
-/// <summary>
-/// The host's side, which no script calls: the scenes in the build, the code that builds a scene's objects,
-/// and one frame.
-/// </summary>
+// The host's side, which no script calls: the scenes in the build, the code that builds a scene's objects, one frame.
 public static class Engine
 {
     public static string[] scenes = { };
@@ -250,10 +212,7 @@ public static class Engine
     internal static int activeScene = -1, pendingScene = -1;
     private static bool loading;
 
-    /// <summary>
-    /// FixedUpdate and the physics step (both skipped while time is stopped), Update, then a scene load
-    /// that was asked for.
-    /// </summary>
+    // FixedUpdate and the physics step (both skipped while time is stopped), Update, then a scene load asked for.
     public static void Step()
     {
         if (Time.timeScale > 0)
@@ -267,16 +226,13 @@ public static class Engine
             Load();
     }
 
-    /// <summary>
-    /// Drops the old scene's objects, builds the new one's, and only then wakes them.
-    /// </summary>
+    // Drops the old scene's objects, builds the new one's, and only then wakes them.
     private static void Load()
     {
         foreach (GameObject obj in objects.ToList())
             obj.SetActive(false);
         objects.Clear();
-        activeScene = pendingScene;
-        pendingScene = -1;
+        (activeScene, pendingScene) = (pendingScene, -1);
         loading = true;
         buildScene(scenes[activeScene]);
         loading = false;
@@ -288,11 +244,8 @@ public static class Engine
 
     private static void Call(string message)
     {
-        foreach (MonoBehaviour behaviour in Components<MonoBehaviour>(objects))
+        foreach (MonoBehaviour behaviour in Components<MonoBehaviour>(objects).Where(b => b.awoken && b.isActiveAndEnabled))
         {
-            if (!behaviour.awoken || !behaviour.isActiveAndEnabled)
-                continue;
-
             if (!behaviour.started)
             {
                 behaviour.started = true;
@@ -302,9 +255,7 @@ public static class Engine
         }
     }
 
-    /// <summary>
-    /// Awake, then OnEnable, once the object is active and no scene is being built.
-    /// </summary>
+    // Awake, then OnEnable, once the object is active and no scene is being built.
     internal static void Wake(Behaviour behaviour)
     {
         if (loading || behaviour.awoken || !behaviour.gameObject.activeSelf)
