@@ -41,27 +41,27 @@ public class AnimationHandeler : MonoBehaviour
     }
 
     /// <summary>
-    /// Checks run from lowest threshold upward, so at most one controller change happens per step.
-    /// Each stage fires once; with 25 seconds left it takes four steps to reach corupt3, passing
+    /// Each stage fires once, and only after the one before it, so at most one controller change
+    /// happens per step; with 25 seconds left it takes four steps to reach corupt3, passing
     /// through corupt0, corupt1 and corupt2 first.
     /// </summary>
     private void FixedUpdate()
     {
-        if (usingCorupt3 is false && timer.curentTime <= 30f)
+        if (usingCorupt3 is false && usingCorupt2 && timer.curentTime <= 30f)
         {
             usingCorupt3 = true;
             characterAnimator.runtimeAnimatorController = corupt3;
 
             Debug.Log(".5 minute left");
         }
-        else if (usingCorupt2 is false && timer.curentTime <= 60f)
+        else if (usingCorupt2 is false && usingCorupt1 && timer.curentTime <= 60f)
         {
             usingCorupt2 = true;
             characterAnimator.runtimeAnimatorController = corupt2;
 
             Debug.Log("1 minute left");
         }
-        else if (usingCorupt1 is false && timer.curentTime <= 120f)
+        else if (usingCorupt1 is false && usingCorupt0 && timer.curentTime <= 120f)
         {
             usingCorupt1 = true;
             characterAnimator.runtimeAnimatorController = corupt1;

@@ -170,7 +170,7 @@ public class Movment : MonoBehaviour
       }
 
       // When the block above is skipped, movment still holds its last value.
-      targetVelocity = new Vector2(movment * speed, character.velocity.y);
+      targetVelocity = new Vector2(movment, character.velocity.y);
       character.velocity = Vector2.SmoothDamp(character.velocity, targetVelocity, ref velocity, movmentSmothing);
 
       // Zero movement keeps the current facing.

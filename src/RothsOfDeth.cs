@@ -31,7 +31,7 @@ public class RothsOfDeth : MonoBehaviour
     {
         // The outer loop only repeats the checks; each branch already updates every object.
         foreach (GameObject obj in collorChange_GOs) {
-            if (usingCorupt3 is false && timer.curentTime <= 60f)
+            if (usingCorupt3 is false && usingCorupt2 && timer.curentTime <= 60f)
             {
                 usingCorupt3 = true;
                 MakeDeadly();
@@ -39,14 +39,14 @@ public class RothsOfDeth : MonoBehaviour
 
                 Debug.Log(".5 minute left");
             }
-            else if (usingCorupt2 is false && timer.curentTime <= 90f)
+            else if (usingCorupt2 is false && usingCorupt1 && timer.curentTime <= 90f)
             {
                 usingCorupt2 = true;
                 ChangeSpriteTo(coruptions[2]);
 
                 Debug.Log("1 minute left");
             }
-            else if (usingCorupt1 is false && timer.curentTime <= 120f)
+            else if (usingCorupt1 is false && usingCorupt0 && timer.curentTime <= 120f)
             {
                 usingCorupt1 = true;
                 ChangeSpriteTo(coruptions[1]);

@@ -51,8 +51,6 @@ public class Timer : MonoBehaviour
 
     public void Reset()
     {
-        // timerMinut already holds seconds, so this multiplies by 60 a second time: 180 becomes
-        // 10800.
-        curentTime = timerMinut * 60;
+        curentTime = timerMinut;
     }
 }

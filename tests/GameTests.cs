@@ -38,11 +38,10 @@ public class GameTests
     [Fact]
     public void MoveRunsTowardsItsDirectionSprintRunsFasterAndLeftFlips()
     {
-        Run("press Move 1", "wait 50");
-        float run = Velocity.x;
-        Assert.True(run > 2);
-        Run("press Sprint", "wait 50");
-        Assert.True(Velocity.x > 1.5f * run);
+        Run("press Move 1", "wait 100");
+        Assert.InRange(Velocity.x, 2.9f, 3.1f);
+        Run("press Sprint", "wait 100");
+        Assert.InRange(Velocity.x, 5.9f, 6.1f);
         Run("release Sprint", "press Move -1", "wait 50");
         Assert.True(Velocity.x < 0);
         Assert.True(Player.transform.localScale.x < 0);
@@ -91,7 +90,13 @@ public class GameTests
     [Fact]
     public void CountdownShowsOnTheTimerAndRunningOutEndsTheGame()
     {
-        Assert.Equal("02:59", GameObject.Find("Timer").GetComponent<TextMeshProUGUI>().text);
+        var text = GameObject.Find("Timer").GetComponent<TextMeshProUGUI>();
+        Assert.Equal("02:59", text.text);
+        Run("wait 100");
+        Assert.Equal("02:57", text.text);
+        Timer.Reset();
+        Run("wait 1");
+        Assert.Equal("02:59", text.text);
         Timer.curentTime = 0.03f;
         Run("wait 5");
         AssertGameOver();
@@ -115,6 +120,11 @@ public class GameTests
         }
         Assert.All(ground, g => Assert.True(g.GetComponent<PolygonCollider2D>().isTrigger));
         AssertGameOver();
+
+        // A level of two minutes starts at the second stage, through the first.
+        Run("ChangeCeneToIndex 1", "wait 2");
+        Assert.Equal("corupt1", GameObject.Find("Sprite").GetComponent<Animator>().runtimeAnimatorController.name);
+        Assert.Equal("coruption1", GameObject.Find("Ground0").GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]
