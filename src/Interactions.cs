@@ -38,7 +38,7 @@ public class Interactions : MonoBehaviour
     {
         playerInput = GetComponent<PlayerInput>();
 
-        if (itemList != null)
+        if (itemList == null)
             itemList = GameObject.Find("EventSystem").GetComponent<ItemListing>();
 
         if (checkRedius == 0)

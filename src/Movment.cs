@@ -169,10 +169,6 @@ public class Movment : MonoBehaviour
         character.velocity = Vector2.SmoothDamp(character.velocity, targetVelocity, ref velocity, movmentSmothing); 
       }
 
-      // When the block above is skipped, movment still holds its last value.
-      targetVelocity = new Vector2(movment, character.velocity.y);
-      character.velocity = Vector2.SmoothDamp(character.velocity, targetVelocity, ref velocity, movmentSmothing);
-
       // Zero movement keeps the current facing.
       if (!isFacingRight && movment > 0f)
       {

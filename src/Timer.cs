@@ -40,8 +40,8 @@ public class Timer : MonoBehaviour
         curentTime -= Time.deltaTime;
 
         // For 75.4 seconds this gives 1 and 15, shown as "01:15".
-        int minut = Mathf.FloorToInt(curentTime / 60);
-        int sekund = Mathf.FloorToInt(curentTime % 60);
+        int minut = Mathf.FloorToInt(Mathf.Max(curentTime, 0) / 60);
+        int sekund = Mathf.FloorToInt(Mathf.Max(curentTime, 0) % 60);
 
         string textString = string.Format("{00:00}:{1:00}", minut, sekund);
 

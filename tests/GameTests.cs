@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -37,13 +38,23 @@ public class GameTests
     [Fact]
     public void MoveRunsTowardsItsDirectionSprintRunsFasterAndLeftFlips()
     {
-        Run("press Move 1", "wait 100");
+        // Smoothed once a frame: half a second (movmentSmothing) in, the run is near 60% of its speed.
+        Run("press Move 1", "wait 24");
+        Assert.InRange(Velocity.x, 1.6f, 2f);
+        Run("wait 76");
         Assert.InRange(Velocity.x, 2.9f, 3.1f);
         Run("press Sprint", "wait 100");
         Assert.InRange(Velocity.x, 5.9f, 6.1f);
         Run("release Sprint", "press Move -1", "wait 50");
         Assert.True(Velocity.x < 0);
         Assert.True(Player.transform.localScale.x < 0);
+
+        // Without airControl the velocity in the air is left as the jump took it.
+        typeof(Movment).GetField("airControl", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Player.GetComponent<Movment>(), false);
+        Run("press Move 1", "press Jump", "wait 3");
+        float drift = Velocity.x;
+        Run("wait 5");
+        Assert.Equal(drift, Velocity.x, 3);
     }
 
     [Fact]
@@ -99,6 +110,7 @@ public class GameTests
         Timer.curentTime = 0.03f;
         Run("wait 5");
         AssertGameOver();
+        Assert.Equal("00:00", text.text);
     }
 
     [Fact]

@@ -129,6 +129,8 @@ public struct Vector2
 public static class Mathf
 {
     public static int FloorToInt(float f) => (int)Math.Floor(f);
+
+    public static float Max(float a, float b) => Math.Max(a, b);
 }
 
 public static class Time
