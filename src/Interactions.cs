@@ -19,7 +19,7 @@ public class Interactions : MonoBehaviour
     /// <summary>
     /// Static, so collected items carry over between scenes for as long as the program runs.
     /// </summary>
-    private static bool[] statusOfItems = new bool[3];
+    private static bool[] statusOfItems = new bool[nameOfItems.Length];
 
     [SerializeField]
     private ItemListing itemList;
@@ -45,7 +45,7 @@ public class Interactions : MonoBehaviour
             checkRedius = gameObject.transform.localScale.x;
 
         if (pickupLayer.value == 0)
-            pickupLayer = ((LayerMask)LayerMask.GetMask(nameOfPickupLayer));
+            pickupLayer = LayerMask.GetMask(nameOfPickupLayer);
 
         ceneManager = GameObject.Find("EventSystem").GetComponent<CeneManager>();
     }
