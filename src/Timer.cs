@@ -43,10 +43,7 @@ public class Timer : MonoBehaviour
         int minut = Mathf.FloorToInt(Mathf.Max(curentTime, 0) / 60);
         int sekund = Mathf.FloorToInt(Mathf.Max(curentTime, 0) % 60);
 
-        string textString = string.Format("{00:00}:{1:00}", minut, sekund);
-
-
-        timerText.text = textString;
+        timerText.text = string.Format("{0:00}:{1:00}", minut, sekund);
     }
 
     public void Reset()
