@@ -61,10 +61,10 @@ public class RothsOfDeth : MonoBehaviour
         }
     }
 
-    private void ChangeSpriteTo(Sprite texture)
+    private void ChangeSpriteTo(Sprite sprite)
     {
         foreach (GameObject obj in collorChange_GOs) {
-            obj.GetComponent<SpriteRenderer>().sprite = texture;
+            obj.GetComponent<SpriteRenderer>().sprite = sprite;
         }
     }
 
